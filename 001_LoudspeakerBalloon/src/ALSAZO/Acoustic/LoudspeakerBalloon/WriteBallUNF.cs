@@ -1,0 +1,131 @@
+using ALSAZO.Base;
+using ALSAZO.Base.IO;
+using ALSAZO.Math.Balloon;
+using System;
+using System.IO;
+
+namespace ALSAZO.Acoustic.LoudspeakerBalloon
+{
+    /// <summary>
+    /// Writes the simpler amplitude listing: symmetry, angle step and frequency, then dB rows for
+    /// each sphere.
+    /// </summary>
+    class WriteBallUNF:BallFilesBase
+    {
+        public WriteBallUNF()
+        { }
+        public WriteBallUNF(bool bDoNotInit)
+            : base(true)
+        { }
+        /// <summary>
+        /// Returns 0 on success or -43 on any exception. The exception text is stored in
+        /// Errors.LastError.
+        /// </summary>
+        public int WriteUNF(string sFile)
+        {
+            try
+
+            {
+                string symetryString = "";
+                string s = "";
+                // Any symmetry other than these three leaves the symmetry line empty.
+                if (eSymmetry == Symmetry.Symmetry_all)
+                {
+                    symetryString = "360deg ";
+                }
+                if (eSymmetry == Symmetry.Symmetry_L)
+                {
+                    symetryString = "90deg ";
+                }
+                if (eSymmetry == Symmetry.Symmetry_LR)
+                {
+                    symetryString = "180deg ";
+                }
+                StreamWriter sw = new StreamWriter(sFile);
+                string sTemp = sSpkName;
+                if (sTemp == "")
+                {
+                    sTemp = FileSystem.GetFileNameWithoutExtension(sFile);
+                }
+                WriteHeader(sw, sTemp);
+                for (int k = 0; k < iNrOfSpheres; k++)
+                {
+                    // The "f" format adds two decimals, so the integer sphere number 2 is written
+                    // as " 2.00".
+                    s = String.Format("{0,5:f}", iSpheres[k]);
+                    sw.WriteLine("Sphere: " + s);
+                    
+                    sw.WriteLine("Symmetry: " + symetryString);
+
+                    // The angle step is passed the symmetry text built above, not the sphere size.
+                    double incAngle = CalcAngleIncrement(iDataNumber, symetryString);
+                    s = String.Format("{0,5:f}", incAngle);
+                    sw.WriteLine("Phi: " + s);
+                    sw.WriteLine("//JAMOGenerator: by_angle");
+
+                    s = String.Format("{0,5:f}", dF1[k]);
+                    sw.WriteLine("AmplitudeFFT: freq: " + s);
+                    sw.WriteLine("//Amplitude: phi: theta: ");
+                    // Rows are data indices and columns are angles, so the array is read as
+                    // dData[k][j, i].
+                    for (int j = 0; j < iDataNumber; j++)
+                    {
+
+                        for (int i = 0; i < AnglesNr; i++)
+                        {   // angle increments of 5deg
+                            s = String.Format("{0:+000.000000}", dData[k][j, i]); // in dB!
+                            sw.Write(s);
+                            if (i < AnglesNr - 1)
+                            {
+                                sw.Write(" ");
+                            }
+                        }
+                        sw.WriteLine();
+                    }
+                }
+
+                sw.Close();
+                return 0;
+            }
+            catch (Exception e)
+            {
+                Errors.LastError = e.ToString();
+                return -43;
+            }
+        }
+
+        /// <summary>
+        /// The parameter hides the sSpkName field. The caller passes the name that already has the
+        /// file-name fallback applied.
+        /// </summary>
+        private void WriteHeader(StreamWriter sw, string sSpkName)
+        {
+            sw.WriteLine("//header");
+            sw.WriteLine("   Loudspeaker name=" + sSpkName);
+            sw.WriteLine("   phi=0,90,180,270,0 ; theta=" + sMeasInfo);
+            sw.WriteLine("//”Data has been written at am RallaDex LS3D measurement system”" + sCreatorPostfix);
+        }
+        /// <summary>
+        /// Returns 5 unless sphereSize matches one of the cases, ignoring case.
+        /// </summary>
+        double CalcAngleIncrement(int n, string sphereSize)
+        {
+            double angle = 5;
+           switch (sphereSize.ToUpper())
+            {
+                case "SPATIAL":
+                    // This is integer division, so the result is truncated. For example, n=8 gives
+                    // 90/7 = 12, not 12.86.
+                    angle = (90 / (n - 1));
+                    break;
+                case "HEMISPATIAL":
+                    angle = (180 / (n - 1));
+                    break;
+                case "FULL":
+                    angle = (360 / (n - 1));
+                    break;
+            } 
+            return angle;
+        }
+    }
+}

@@ -1,0 +1,135 @@
+using System;
+using System.IO;
+
+/// <summary>
+/// Writes the compact layout: a short header, then per frequency a few tag lines and the full
+/// NumberPhi by NumberTheta table in exponential notation.
+/// </summary>
+class BalloonReport : ConfigBase
+{
+    // Public Methods //////////////////////////////////////////////////////////////////////////
+
+    public BalloonReport()
+        : base() { }
+
+    public BalloonReport(bool FrequencyEditable)
+        : base(true) { }
+
+    /// <summary>
+    /// Returns 0 on success. Any exception, including a division by zero from get_phi_increment, is
+    /// stored in ErrorMessages.ErrorDetail and gives -43.
+    /// </summary>
+    public int SaveBalloonReport(string FileName)
+    {
+        try
+        {
+            string SymmetryName = "";
+            string s = "";
+
+            // Any other symmetry value leaves the name empty, so the increment falls back to 5.
+            switch (Symmetry)
+            {
+                case ALSAZO.Math.Balloon.Symmetry.Full:
+                    SymmetryName = "Full";
+                    break;
+                case ALSAZO.Math.Balloon.Symmetry.RightLeft:
+                    SymmetryName = "RightLeft";
+                    break;
+                case ALSAZO.Math.Balloon.Symmetry.Quarter:
+                    SymmetryName = "Quarter";
+                    break;
+            }
+
+            StreamWriter sw = new StreamWriter(FileName);
+
+            string AnnotationTrimmed = Annotation;
+            if (AnnotationTrimmed == "")
+            {
+                AnnotationTrimmed = ALSAZO.Base.IO.FileSystem.GetFileNameWithoutExtension(FileName);
+            }
+
+            write_header(sw, AnnotationTrimmed);
+
+            for (int idx = 0; idx < NumberOfFrequencies; idx++)
+            {
+                s = string.Format("{0}", Frequency[idx]);
+                sw.WriteLine("[Frequency-x: " + s);
+
+                sw.WriteLine("[Frequency-y: " + SymmetryName);
+
+                // The increment depends only on NumberPhi and the symmetry, so it is the same for
+                // every frequency.
+                double dPhi = get_phi_increment(NumberPhi, SymmetryName);
+                s = string.Format("{0}", dPhi);
+                sw.WriteLine("[X-Increment: " + s);
+
+                sw.WriteLine("");
+
+                s = string.Format("{0}", MeasuredNumberPhi[idx]);
+                sw.WriteLine("[Y-Unit: " + s);
+
+                sw.WriteLine("[Data]");
+
+                for (int i = 0; i < NumberPhi; i++)
+                {
+                    for (int j = 0; j < NumberTheta; j++)
+                    {
+                        s = string.Format("{0:E}", Data[idx][i, j]);
+                        sw.Write(s);
+
+                        if (j < NumberTheta - 1)
+                            sw.Write(" ");
+                    }
+                    sw.WriteLine();
+                }
+            }
+            sw.Close();
+
+            return 0;
+        }
+        catch (Exception ex)
+        {
+            ErrorMessages.ErrorDetail = ex.ToString();
+            return -43;
+        }
+    }
+
+
+    // Private Methods /////////////////////////////////////////////////////////////////////////
+
+    private void write_header(StreamWriter sw, string AnnotationTrimmed)
+    {
+        sw.WriteLine("//");
+
+        sw.WriteLine("[LSType: " + AnnotationTrimmed);
+
+        sw.WriteLine("[Z-Unit: " + Version);
+
+        sw.WriteLine("[ZeroPointMethod: " + Constructor);
+    }
+
+    /// <summary>
+    /// Uses integer division, which truncates before the result becomes a double. For example, FULL
+    /// with count 19 gives 360/18 = 20, and count 8 gives 360/7 = 51, not 51.43. A count of 1
+    /// throws DivideByZeroException. Unknown names return 5.
+    /// </summary>
+    private double get_phi_increment(int count, string SymmetryName)
+    {
+        double dPhi = 5;
+
+        switch (SymmetryName.ToUpper())
+        {
+            case "QUARTER":
+                dPhi = 90 / (count - 1);
+                break;
+            case "RIGHTLEFT":
+                dPhi = 180 / (count - 1);
+                break;
+            case "FULL":
+                dPhi = 360 / (count - 1);
+                break;
+        }
+
+        return dPhi;
+    }
+}
