@@ -17,7 +17,7 @@ class BalloonReport : ConfigBase
 
     /// <summary>
     /// Returns 0 on success. Any exception, including a division by zero from get_phi_increment, is
-    /// stored in ErrorMessages.ErrorDetail and gives -43.
+    /// stored in Errors.LastError and gives -43.
     /// </summary>
     public int SaveBalloonReport(string FileName)
     {
@@ -89,7 +89,7 @@ class BalloonReport : ConfigBase
         }
         catch (Exception ex)
         {
-            ErrorMessages.ErrorDetail = ex.ToString();
+            ALSAZO.Acoustic.LoudspeakerBalloon.Errors.LastError = ex.ToString();
             return -43;
         }
     }

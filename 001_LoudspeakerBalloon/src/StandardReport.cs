@@ -18,7 +18,7 @@ class StandardReport : ConfigBase
         : base(true) { }
 
     /// <summary>
-    /// Returns 0 on success. Any exception is stored in ErrorMessages.ErrorDetail and gives -41, so
+    /// Returns 0 on success. Any exception is stored in Errors.LastError and gives -41, so
     /// callers check the code rather than catch.
     /// </summary>
     public int SaveReport(string FileName)
@@ -119,7 +119,7 @@ class StandardReport : ConfigBase
         }
         catch (Exception ex)
         {
-            ErrorMessages.ErrorDetail = ex.ToString();
+            ALSAZO.Acoustic.LoudspeakerBalloon.Errors.LastError = ex.ToString();
             return -41;
         }
     }

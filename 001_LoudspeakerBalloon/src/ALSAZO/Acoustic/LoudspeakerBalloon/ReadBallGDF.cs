@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using S3.Base.IO;
-using S3.Base;
-using S3.Math.Balloon;
+using ALSAZO.Base.IO;
+using ALSAZO.Base;
+using ALSAZO.Math.Balloon;
 
 namespace ALSAZO.Acoustic.LoudspeakerBalloon
 {
@@ -110,13 +110,11 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 						// and fixes the grid size, so Dmax must come before it.
 						if (bIsAzimuth)
 						{
-							// sItemA is upper-cased, so the mixed-case keys "Dmax" and "Delta"
-							// never match here.
-							if (string.Compare(sItemA, "Dmax") == 0)
+							if (string.Compare(sItemA, "DMAX") == 0)
 							{
 								BallFilesBase.dMer = cblParser.GetItemDouble(2);
 							}
-							if (string.Compare(sItemA, "Delta") == 0)
+							if (string.Compare(sItemA, "DELTA") == 0)
 							{
 								BallFilesBase.dPar = cblParser.GetItemDouble(2);
 								cblResDes = new ResolutionDescriptor(BallFilesBase.eSym, BallFilesBase.dSpl, BallFilesBase.dMer, BallFilesBase.dPar);
@@ -127,7 +125,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 						}
 						// Each Delta line starts a block of iMerPoints data rows for the current
 						// frequency.
-						if (string.Compare(sItemA, "Delta") == 0)
+						if (string.Compare(sItemA, "DELTA") == 0)
 						{
 							// Get the values e.chunk.
 							BallFilesBase.dURea[iFreqIndex - 2] = new double[BallFilesBase.iMerPoints, BallFilesBase.iParPoints];

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using S3.Base.IO;
-using S3.Base;
-using S3.Math.Balloon;
+using ALSAZO.Base.IO;
+using ALSAZO.Base;
+using ALSAZO.Math.Balloon;
 
 namespace ALSAZO.Acoustic.LoudspeakerBalloon
 {

@@ -1,8 +1,8 @@
 using System;
 using System.IO;
-using S3.Base.IO;
-using S3.Base;
-using S3.Math.Balloon;
+using ALSAZO.Base.IO;
+using ALSAZO.Base;
+using ALSAZO.Math.Balloon;
 
 namespace ALSAZO.Acoustic.LoudspeakerBalloon
 {
@@ -115,7 +115,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 							// Complex data is flagged only when the real block belongs to the
 							// first frequency.
 							if (iFreqIndex == 2)
-								isComplex = true;
+								bCplx = true;
 
 							// Get the values e.chunk.
 							sLine = odFile.ReadLine();

@@ -2,9 +2,9 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 {
 	using System;
 	using System.IO;
-	using S3.Base;
-	using S3.Base.IO;
-	using S3.Math.Balloon;
+	using ALSAZO.Base;
+	using ALSAZO.Base.IO;
+	using ALSAZO.Math.Balloon;
 
 	/// <summary>
 	/// Writes the collected static balloon data as a text file: a header, one block per frequency,
@@ -32,7 +32,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 				// An empty title falls back to the file name without its extension.
 				if (sSpkName == "") 
 				{
-					sSpkName = S3.Base.IO.FileSystem.GetFileNameWithoutExtension(sFile);
+					sSpkName = ALSAZO.Base.IO.FileSystem.GetFileNameWithoutExtension(sFile);
 				}
 				this.WriteHeader(odFile, sSpkName);
 				// Each frequency writes iMerPoints rows of iParPoints magnitudes with six
@@ -143,9 +143,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 			int j = 0;
 			while (j < lFreqPoints)
 			{
-				// The format string becomes e.g. "{0:2}", a custom pattern made of the literal
-				// digit, not a precision.
-				string sValue = string.Format("  {0:" + decPlaces.ToString() + "}", dData[j]);
+				string sValue = string.Format("  {0:F" + decPlaces.ToString() + "}", dData[j]);
 				sw.Write(sValue);
 				if (j < (lFreqPoints - 1))
 				{

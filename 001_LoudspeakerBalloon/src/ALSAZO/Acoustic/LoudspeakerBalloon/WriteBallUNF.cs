@@ -73,7 +73,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 
                         for (int i = 0; i < AnglesNr; i++)
                         {   // angle increments of 5deg
-                            s = String.Format("{0:+000.000000}", dData[k][j, i]); // in dB!
+                            s = String.Format("{0:+000.000000;-000.000000}", dData[k][j, i]); // in dB!
                             sw.Write(s);
                             if (i < AnglesNr - 1)
                             {

@@ -161,7 +161,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 				{
                     // The format always shows the sign and six decimals, for example -3.5 becomes
                     // "-003.500000".
-                    sTemp = string.Format("{0:+000.000000}", daData[i, j]);
+                    sTemp = string.Format("{0:+000.000000;-000.000000}", daData[i, j]);
 					sTemp = string.Format("{0,10:s }", sTemp);
                     sw.Write(sTemp);
                     if (j < AnglesNr - 1)
