@@ -223,17 +223,17 @@ namespace ALSAZO.GUI
             int availHeight = height - unitHeight - labelHeight - this.Padding.Vertical;
             // initial test to get label-width
             AxisHelper initialHelper = new AxisHelper(false, availHeight,
-                colorSpectrum.From - colorSpectrum.Offset,
-                colorSpectrum.To - colorSpectrum.Offset, base.Font, "", "", "");
+                colorSpectrum.MinValue - colorSpectrum.ValueOffset,
+                colorSpectrum.MaxValue - colorSpectrum.ValueOffset, base.Font, "", "", "");
             // An explicit spacing wins; otherwise small controls under 200 px get a spacing of 2
             // for the helper.
             if (TickDistPixels > 0)
-                initialHelper.TickDistPixels = TickDistPixels;
+                initialHelper.tick_soft_length_px = TickDistPixels;
             else if (this.ClientSize.Height < 200)
-                initialHelper.TickDistPixels = 2;
+                initialHelper.tick_soft_length_px = 2;
 
             // Label area is the widest label plus 4 px for the tick marks plus the bar width.
-            int labelWidth = initialHelper.GetMaxLabelWidth() + 4 + colorSpectrumWidth;
+            int labelWidth = initialHelper.GetAxisRectWidth() + 4 + colorSpectrumWidth;
 
             int additionalWidth = 0;
 
@@ -264,15 +264,15 @@ namespace ALSAZO.GUI
             Brush fill;
             // Angle -90 runs the gradient from bottom (From) to top (To); the blend set next
             // replaces these two end colours.
-            fill = new System.Drawing.Drawing2D.LinearGradientBrush(colorRect, colorSpectrum.Color(colorSpectrum.From), colorSpectrum.Color(colorSpectrum.To), -90);
-            ((System.Drawing.Drawing2D.LinearGradientBrush)fill).InterpolationColors = colorSpectrum.blend;
+            fill = new System.Drawing.Drawing2D.LinearGradientBrush(colorRect, colorSpectrum.GetColor(colorSpectrum.MinValue), colorSpectrum.GetColor(colorSpectrum.MaxValue), -90);
+            ((System.Drawing.Drawing2D.LinearGradientBrush)fill).InterpolationColors = colorSpectrum.ColorBlend;
 
             g.FillRectangle(fill, colorRect);
             g.DrawRectangle(Pens.Black, colorRect);
             if (Unit != "")
                 g.DrawString(Unit, this.Font, Brushes.Black, colorRect.Right + 1, height - this.Padding.Bottom, Static.sfCenterNoWrapless);
 
-            ChartTick[] ticks = initialHelper.GetTicks();
+            ChartTick[] ticks = initialHelper.GetChartTicks();
             int start = colorRect.Left;
             for (int i = 0; i < ticks.Length; i++)
             {
@@ -280,7 +280,7 @@ namespace ALSAZO.GUI
                 // Offset back.
                 int yPos = ValueToHeight(ticks[i].Value, colorRect);
                 g.DrawLine(Pens.Black, start, yPos, start - 4, yPos);
-                g.DrawString(ticks[i].Label, base.Font, Brushes.Black, start - 4, yPos, Static.sfRightNoWrapless);
+                g.DrawString(ticks[i].Text, base.Font, Brushes.Black, start - 4, yPos, Static.sfRightNoWrapless);
             }
         }
 
@@ -288,7 +288,7 @@ namespace ALSAZO.GUI
         {
             // Linear map from value to pixel row, bottom = From. With From 0, To 10, Offset 0 and
             // height 100, the value 5 maps to Bottom - 50. Equal From and To divide by zero.
-            return colorRect.Bottom - (int)Math.Round(colorRect.Height * (value + colorSpectrum.Offset - colorSpectrum.From) / (colorSpectrum.To - colorSpectrum.From));
+            return colorRect.Bottom - (int)Math.Round(colorRect.Height * (value + colorSpectrum.ValueOffset - colorSpectrum.MinValue) / (colorSpectrum.MaxValue - colorSpectrum.MinValue));
         }
 
         protected override void OnPaint(PaintEventArgs pe)

@@ -246,7 +246,7 @@ namespace ALSAZO.GUI
             }
 
             this.animation = animation;
-            animation.Begin(this);
+            animation.Start(this);
             this.animationProgress = 0; //Resures animation from begining
 
             /* Set progress stop for animatoion begin */
@@ -475,7 +475,7 @@ namespace ALSAZO.GUI
                 this.HideCurtain();
             }
 
-            this.animation.dGoogleAnimationCurtain_OnAnimation(this,
+            this.animation.Step(this,
                                             this.animationProgress, this.animationFinished);
             this.animationProgress++;
         }

@@ -35,7 +35,7 @@ namespace ALSAZO.GUI
 		{
 		}
 
-		public void Animate(Curtain curtain, int f, int frames)
+		public void Step(Curtain curtain, int f, int frames)
 		{
 			// The curtain hides on the first frame; later frames change nothing.
 			curtain.Hide();
@@ -52,7 +52,7 @@ namespace ALSAZO.GUI
 		{
 		}
 
-		public void Animate(Curtain curtain, int f, int frames)
+		public void Step(Curtain curtain, int f, int frames)
 		{
 			// Opacity falls linearly from 1 to 0: frame 3 of 10 gives 0.7.
 			curtain.Opacity = 1.0 - ((double)f / (double)frames);

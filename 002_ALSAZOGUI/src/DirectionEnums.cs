@@ -5,7 +5,7 @@ namespace ALSAZO.GUI
 	/// </summary>
 	public enum TextDirection
 	{
-		Horizontal, Vertical
+		Horizontal, Vertical, VerticalFromBottom
 	}
     public enum PolarDirection
     {

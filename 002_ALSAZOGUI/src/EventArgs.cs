@@ -154,6 +154,19 @@ namespace ALSAZO.GUI
         }
     }
 
+    // Arguments of events whose raisers are not part of this library; nothing here reads them.
+    public class ChartMouseEventArgs : EventArgs { }
+    public class PolarChartMouseEventArgs : EventArgs { }
+    public class BeforePaintEventArgs : EventArgs { }
+    public class MatrixHeaderClickedEventArgs : EventArgs { }
+    public class MatrixValueChangedEventArgs : EventArgs { }
+    public class MatrixValueChangingEventArgs : EventArgs { }
+
+    /// <summary>
+    /// Chart properties handed to PolarLayer's paint handlers.
+    /// </summary>
+    public class PolarChartProperties { }
+
     /// <summary>
     /// Plain holder for a move animation; the constructor takes its values without any range
     /// checks.

@@ -7,7 +7,6 @@ namespace ALSAZO.GUI
     using System.Windows.Forms;
 
     public delegate void BeforePaintEventHandler(object sender, BeforePaintEventArgs e);
-    public delegate void LayerPaintEventHandler(object sender, LayerPaintEventArgs e);
     public delegate void GooglePaintEventHandler(object sender, GooglePaintEventArgs e);
     public delegate void GoogleMouseEventHandler(object sender, GoogleMouseEventArgs e);
     public delegate void GoogleUserControlMouseEventHandler(object sender, GoogleUserControlMouseEventArgs e);

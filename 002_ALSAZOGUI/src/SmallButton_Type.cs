@@ -5,10 +5,11 @@ namespace ALSAZO.GUI
         /// <summary>
         /// None is zero, so an unset content value means None.
         /// </summary>
-        None, Plus, Minus, Close, Up, Down, Left, Right, Check
+        None, Plus, Minus, Close, Up, Down, Left, Right, Check,
+        LinesNESW, NoPlus, LinesNWSE, LinesWSEN, LinesSENW, Cross, Rectangle, Lines
 	}
 	public enum SmallButtonSize
 	{
-		Small, Large
+		Small, Large, Medium
 	}
 }

@@ -17,6 +17,10 @@ namespace ALSAZO.GUI
         /// <summary>
         /// All sets eight bits, so OR-ing First through Fifth gives 0x1F and does not equal All.
         /// </summary>
-        All = 0xFF
+        All = 0xFF,
+        /// <summary>
+        /// No tick carries this bit: the fallback when no priority's labels fit.
+        /// </summary>
+        Lowest = 0x20
     }
 }

@@ -78,6 +78,17 @@ namespace ALSAZO.GUI.DesignTime
 					return result;
 				}
 			}
+			/// <summary>
+			/// Starts the wrapped ColorUI on the value and sets the alpha slider from it.
+			/// </summary>
+			public void Start(IWindowsFormsEditorService service, Object value)
+			{
+				if(value is Color)
+				{
+					m_opaqueSlider.Value = ((Color) value).A;
+				}
+				m_start.Invoke(m_instance, new object[] {service, value});
+			}
 			public void End()
 			{
 				m_end.Invoke(m_instance, new object[] {});
