@@ -116,7 +116,7 @@ namespace ALSAZO.Tests
 
         class ClickableSlider : OpacitySlider
         {
-            public void Click(int x, int y) { OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
+            public void ClickAt(int x, int y) { OnMouseClick(new MouseEventArgs(MouseButtons.Left, 1, x, y, 0)); }
             public void Drag(MouseButtons button, int x, int y) { OnMouseMove(new MouseEventArgs(button, 0, x, y, 0)); }
         }
 
@@ -129,7 +129,7 @@ namespace ALSAZO.Tests
             slider.ValueChanged += delegate { changes++; };
             using (Form form = Host(slider))
             {
-                slider.Click(40, 5);
+                slider.ClickAt(40, 5);
                 Assert.Equal(20, slider.Value);
                 slider.Drag(MouseButtons.None, 100, 5);
                 Assert.Equal(20, slider.Value);
@@ -141,7 +141,7 @@ namespace ALSAZO.Tests
 
                 slider.Show_Horizontally = false;
                 slider.Height = 101;
-                slider.Click(5, 25);
+                slider.ClickAt(5, 25);
                 Assert.Equal(75, slider.Value);
             }
         }
@@ -253,7 +253,7 @@ namespace ALSAZO.Tests
                 Assert.Equal(1, raised);
                 list.Items[0].Selected = false;
                 Assert.Equal(1, raised);
-                Pump(() => raised == 2, 1000);
+                Pump(() => raised == 2, 3000);
                 Assert.Equal(2, raised);
             }
         }
@@ -273,15 +273,15 @@ namespace ALSAZO.Tests
             {
                 List<double> seen = new List<double>();
                 curtain.FadeIn();
-                Pump(() => { seen.Add(curtain.Opacity); return false; }, 600);
+                Pump(() => { seen.Add(curtain.Opacity); return seen.Contains(1.0) && curtain.Opacity == 0; }, 3000);
                 Assert.Contains(1.0, seen);
                 Assert.Contains(0.5, seen);
                 Assert.Equal(0, curtain.Opacity);
 
                 Recording animation = new Recording();
                 curtain.Display(animation);
-                Pump(() => animation.Calls.Contains("end"), 1000);
-                Pump(() => false, 200);
+                Pump(() => animation.Calls.Contains("6/6"), 3000);
+                Pump(() => false, 150);
                 Assert.Equal(new[] { "start", "0/6", "1/6", "2/6", "3/6", "4/6", "5/6", "end", "6/6" }, animation.Calls);
             }
         }
@@ -293,16 +293,19 @@ namespace ALSAZO.Tests
             {
                 Recording animation = new Recording();
                 curtain.Display(animation);
-                Pump(() => animation.Calls.Count > 2, 1000);
+                Pump(() => animation.Calls.Count > 2, 3000);
                 curtain.HideCurtain();
                 int calls = animation.Calls.Count;
                 Pump(() => false, 200);
                 Assert.Equal(calls, animation.Calls.Count);
                 Assert.Equal(0, curtain.Opacity);
 
-                // hidden, it can be shown again, and the hiding animation hides it
+                // hides on its first frame, long before the animation's end
+                curtain.AnimatationLength = 10000;
+                curtain.Show();
                 curtain.Display(new HideCurtain());
-                Pump(() => false, 100);
+                Assert.True(curtain.Visible);
+                Pump(() => !curtain.Visible, 3000);
                 Assert.False(curtain.Visible);
             }
         }

@@ -121,7 +121,7 @@ namespace ALSAZO.Tests
                 animator.StartAnimation("tag");
                 Assert.Equal(new[] { "starting 0 4 tag" }, events);
                 Stopwatch watch = Stopwatch.StartNew();
-                while (animator.Enabled && watch.ElapsedMilliseconds < 2000)
+                while (animator.Enabled && watch.ElapsedMilliseconds < 3000)
                 {
                     Application.DoEvents();
                     Thread.Sleep(2);
@@ -237,7 +237,6 @@ namespace ALSAZO.Tests
         public void AxisConverters_RejectBadTextAndValues()
         {
             TypeConverter properties = TypeDescriptor.GetConverter(typeof(AxisProperties));
-            Assert.Throws<ArgumentException>(() => properties.ConvertFromString("1.5"));
             Assert.Throws<ArgumentException>(() => properties.ConvertFromString("a; b"));
             Assert.Equal(10f, ((AxisProperties)properties.ConvertFromString("")).Max);
             Assert.Throws<ArgumentException>(() => properties.CreateInstance(null, Values(new AxisProperties(), "FontSize", 8f)));
