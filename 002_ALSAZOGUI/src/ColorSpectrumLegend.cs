@@ -262,7 +262,7 @@ namespace ALSAZO.GUI
             Rectangle colorRect = new Rectangle(width - colorSpectrumWidth - this.Padding.Horizontal - additionalWidth, this.Padding.Top + labelHeight / 2,
                 colorSpectrumWidth, availHeight);
             Brush fill;
-            // Angle -90 runs the gradient from bottom (From) to top (To); the blend set next
+            // Angle -90 runs the gradient from bottom (MinValue) to top (MaxValue); the blend set next
             // replaces these two end colours.
             fill = new System.Drawing.Drawing2D.LinearGradientBrush(colorRect, colorSpectrum.GetColor(colorSpectrum.MinValue), colorSpectrum.GetColor(colorSpectrum.MaxValue), -90);
             ((System.Drawing.Drawing2D.LinearGradientBrush)fill).InterpolationColors = colorSpectrum.ColorBlend;
@@ -276,8 +276,8 @@ namespace ALSAZO.GUI
             int start = colorRect.Left;
             for (int i = 0; i < ticks.Length; i++)
             {
-                // Ticks were computed on values with Offset subtracted, so ValueToHeight adds
-                // Offset back.
+                // Ticks were computed on values with ValueOffset subtracted, so ValueToHeight adds
+                // ValueOffset back.
                 int yPos = ValueToHeight(ticks[i].Value, colorRect);
                 g.DrawLine(Pens.Black, start, yPos, start - 4, yPos);
                 g.DrawString(ticks[i].Text, base.Font, Brushes.Black, start - 4, yPos, Static.sfRightNoWrapless);
@@ -286,8 +286,9 @@ namespace ALSAZO.GUI
 
         int ValueToHeight(float value, Rectangle colorRect)
         {
-            // Linear map from value to pixel row, bottom = From. With From 0, To 10, Offset 0 and
-            // height 100, the value 5 maps to Bottom - 50. Equal From and To divide by zero.
+            // Linear map from value to pixel row, bottom = MinValue. With MinValue 0, MaxValue 10,
+            // ValueOffset 0 and height 100, the value 5 maps to Bottom - 50. Equal MinValue and
+            // MaxValue divide by zero.
             return colorRect.Bottom - (int)Math.Round(colorRect.Height * (value + colorSpectrum.ValueOffset - colorSpectrum.MinValue) / (colorSpectrum.MaxValue - colorSpectrum.MinValue));
         }
 

@@ -19,7 +19,7 @@ namespace ALSAZO.GUI
         /// </summary>
         All = 0xFF,
         /// <summary>
-        /// No tick carries this bit: the fallback when no priority's labels fit.
+        /// A bit of its own after Fifth: AxisHelper's fallback when no priority's labels fit.
         /// </summary>
         Lowest = 0x20
     }
