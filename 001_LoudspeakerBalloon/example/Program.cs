@@ -74,7 +74,10 @@ namespace BalloonConvert
 		static bool Written(string sFile, int iErr)
 		{
 			if (iErr != 0)
-				return Fail(iErr) == 0;
+			{
+				Fail(iErr);
+				return false;
+			}
 			Console.WriteLine(sFile);
 			return true;
 		}
