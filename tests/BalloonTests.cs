@@ -101,18 +101,19 @@ namespace ALSAZO.Tests
             Assert.Equal(Symmetry.Symmetry2, BallFilesBase.eSym);
             Assert.Equal(7, BallFilesBase.iMerPoints);
             Assert.Equal(new[] { 500.0 }, BallFilesBase.dFreq);
-            Assert.Equal(new[] { 15.0 }, BallFilesBase.dDelay);
+            Assert.Equal(new[] { 15.0 }, BallFilesBase.dAngle);
             Assert.Equal(Value(0, 6, 6), BallFilesBase.dUMag[0][6, 6]);
         }
 
-        // XHN: the grid comes from BallFilesBase before the read; blank rows in a block are skipped.
+        // XHN: the grid comes from BallFilesBase before the read, for the real block too; blank rows
+        // in a magnitude block are skipped.
         [Fact]
         public void ReadXHN_UsesTheGridSetBeforeTheReadAndSkipsBlankRows()
         {
             string block = Block(0, 12, 7, ",", true);
             int third = block.IndexOf('\n', block.IndexOf('\n') + 1) + 1;
-            string file = Write("speaker.xhn",
-                "title, Xhn speaker\n freq , 800\n angle, 10\nmag\n T0000.\n" + block.Insert(third, "\n"));
+            string file = Write("speaker.xhn", "title, Xhn speaker\n freq , 800\n angle, 10\nreal\n T0000.\n" +
+                Block(1, 12, 7, ",", true) + "mag\n T0000.\n" + block.Insert(third, "\n"));
 
             ReadBallXHN reader = new ReadBallXHN();
             BallFilesBase.dMer = 30;
@@ -124,6 +125,7 @@ namespace ALSAZO.Tests
             Assert.Equal(new[] { 10.0 }, BallFilesBase.dAngle);
             Assert.Equal(Value(0, 2, 0), BallFilesBase.dUMag[0][2, 0]);
             Assert.Equal(Value(0, 11, 6), BallFilesBase.dUMag[0][11, 6]);
+            Assert.Equal(Value(1, 11, 6), BallFilesBase.dURea[0][11, 6]);
             Assert.Equal(3, BallFilesBase.iTypeRead);
         }
 
@@ -138,8 +140,8 @@ namespace ALSAZO.Tests
             string[] lines = File.ReadAllLines(clf);
             Assert.Contains("Name = Test speaker", lines);
             Assert.Contains("Sensitivity  0.00            0.00", lines);
-            Assert.Contains("Frequency  30.0            45.0", lines);
-            Assert.Contains("Angle  0.5            0.3", lines);
+            Assert.Contains("Angle  30.0            45.0", lines);
+            Assert.Contains("Delay  0.5            0.3", lines);
             Assert.Contains("Symmetry = none 12 meridians", lines);
             Assert.Contains("Data is not complex. Contents: Real/Imaginary", lines);
             Assert.Contains("Freq 2000", lines);
@@ -189,6 +191,7 @@ namespace ALSAZO.Tests
             Assert.Contains("   Loudspeaker name=Writer speaker", lines);
             Assert.Contains("Sphere:  1.00", lines);
             Assert.Contains("Symmetry: 360deg ", lines);
+            Assert.Contains("Phi: 360.00", lines);
             Assert.Contains("AmplitudeFFT: freq: 1000.00", lines);
             Assert.Contains("+001.000000 -002.500000", lines);
         }
@@ -238,6 +241,11 @@ namespace ALSAZO.Tests
             Assert.Contains("[Frequency-y: Full", lines);
             Assert.Contains("[X-Increment: 30", lines);
             Assert.Contains("0.000000E+000 5.000000E-001", lines);
+
+            BalloonReport eight = Report(new BalloonReport());
+            eight.NumberPhi = 8;
+            Assert.Equal(0, eight.SaveBalloonReport(file));
+            Assert.Contains("[X-Increment: 51.4285714285714", File.ReadAllLines(file));
         }
 
         [Fact]

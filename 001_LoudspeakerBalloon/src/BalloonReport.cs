@@ -21,6 +21,7 @@ class BalloonReport : ConfigBase
     /// </summary>
     public int SaveBalloonReport(string FileName)
     {
+        StreamWriter sw = null;
         try
         {
             string SymmetryName = "";
@@ -40,7 +41,7 @@ class BalloonReport : ConfigBase
                     break;
             }
 
-            StreamWriter sw = new StreamWriter(FileName);
+            sw = new StreamWriter(FileName);
 
             string AnnotationTrimmed = Annotation;
             if (AnnotationTrimmed == "")
@@ -89,6 +90,8 @@ class BalloonReport : ConfigBase
         }
         catch (Exception ex)
         {
+            if (sw != null)
+                sw.Close();
             ALSAZO.Acoustic.LoudspeakerBalloon.Errors.LastError = ex.ToString();
             return -43;
         }
@@ -109,9 +112,9 @@ class BalloonReport : ConfigBase
     }
 
     /// <summary>
-    /// Uses integer division, which truncates before the result becomes a double. For example, FULL
-    /// with count 19 gives 360/18 = 20, and count 8 gives 360/7 = 51, not 51.43. A count of 1
-    /// throws DivideByZeroException. Unknown names return 5.
+    /// Divides the symmetry's span by the gaps between count points in decimal, which keeps the
+    /// fraction. For example, FULL with count 19 gives 360/18 = 20, and count 8 gives 360/7 = 51.43.
+    /// A count of 1 throws DivideByZeroException. Unknown names return 5.
     /// </summary>
     private double get_phi_increment(int count, string SymmetryName)
     {
@@ -120,13 +123,13 @@ class BalloonReport : ConfigBase
         switch (SymmetryName.ToUpper())
         {
             case "QUARTER":
-                dPhi = 90 / (count - 1);
+                dPhi = (double)(90m / (count - 1));
                 break;
             case "RIGHTLEFT":
-                dPhi = 180 / (count - 1);
+                dPhi = (double)(180m / (count - 1));
                 break;
             case "FULL":
-                dPhi = 360 / (count - 1);
+                dPhi = (double)(360m / (count - 1));
                 break;
         }
 

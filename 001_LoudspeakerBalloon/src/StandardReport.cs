@@ -24,7 +24,7 @@ class StandardReport : ConfigBase
     public int SaveReport(string FileName)
     {
         string AnnotationTrimmed;
-        StreamWriter sw;
+        StreamWriter sw = null;
         int idx, i, j;
 
         try
@@ -119,6 +119,8 @@ class StandardReport : ConfigBase
         }
         catch (Exception ex)
         {
+            if (sw != null)
+                sw.Close();
             ALSAZO.Acoustic.LoudspeakerBalloon.Errors.LastError = ex.ToString();
             return -41;
         }

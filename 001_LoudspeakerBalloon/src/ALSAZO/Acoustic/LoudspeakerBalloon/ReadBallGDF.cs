@@ -14,6 +14,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 		//*******************************************************************************************
 		public int ReadGDF(string sFile)
 		{
+			StreamReader odFile = null;
 			try
 			{
 				iTypeRead = 1;
@@ -26,7 +27,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 				chSep = '\t';
 				cblParser.Separator = chSep;
 				cblParser.AllowCommaAsDecimalSeparator = true;
-				StreamReader odFile = GetReader(sFile);
+				odFile = GetReader(sFile);
 				while ((sLine = odFile.ReadLine()) != null)
 				{
 					// Reset items read from file
@@ -152,6 +153,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 			}
 			catch (Exception err)
 			{
+				if (odFile != null)
+					odFile.Close();
 				Errors.LastError = err.ToString();
 				return -13;
 			}

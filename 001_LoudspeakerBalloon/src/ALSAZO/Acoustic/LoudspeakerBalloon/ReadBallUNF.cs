@@ -14,6 +14,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 		//*******************************************************************************************
 		public int ReadUNF(string sFile)
 		{
+			StreamReader odFile = null;
 			try
 			{
 				iTypeRead = 1;
@@ -27,7 +28,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 				cblParser.Separator = chSep;
 				// Numbers may use a comma as the decimal mark, so the separator has to be a tab.
 				cblParser.AllowCommaAsDecimalSeparator = true;
-				StreamReader odFile = GetReader(sFile);
+				odFile = GetReader(sFile);
 				while ((sLine = odFile.ReadLine()) != null)
 				{
 					// Reset items read from file
@@ -78,10 +79,9 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 						}
 						if (string.Compare(sItemA, "ANGLES") == 0)
 						{
-							// ANGLES values are stored in dDelay, indexed to the frequency read
-							// last.
-							BallFilesBase.dDelay[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dDelay), iFreqIndex);
+							// ANGLES values are indexed to the frequency read last.
+							BallFilesBase.dAngle[iFreqIndex - 2] = cblParser.GetItemDouble(2);
+							Array.Resize(ref (BallFilesBase.dAngle), iFreqIndex);
 						}
 						// Only the first RESOLUTION line sizes the grid, with the same step for
 						// meridians and parallels. SYMMETRY must come before it, or the symmetry
@@ -125,6 +125,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 			}
 			catch (Exception err)
 			{
+				if (odFile != null)
+					odFile.Close();
 				Errors.LastError = err.ToString();
 				return -14;
 			}

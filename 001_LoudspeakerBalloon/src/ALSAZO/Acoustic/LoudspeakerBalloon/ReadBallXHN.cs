@@ -15,6 +15,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 		//*******************************************************************************************
 		public int ReadXHN(string sFile)
 		{
+			StreamReader odFile = null;
 			try
 			{
 				// Prepare
@@ -32,7 +33,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 				BallFilesBase.iMerPoints = cblResDes.GetMerPoints();
 				BallFilesBase.iParPoints = cblResDes.GetParPoints();
 
-				StreamReader odFile = GetReader(sFile);
+				odFile = GetReader(sFile);
 				// Keys are matched by substring on the lower-cased first item, so one line can
 				// fire several branches.
 				while ((sLine = odFile.ReadLine()) != null)
@@ -120,8 +121,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 							// Get the values e.chunk.
 							sLine = odFile.ReadLine();
 							BallFilesBase.dURea[iFreqIndex - 2] = new double[BallFilesBase.iMerPoints, BallFilesBase.iParPoints];
-							// Reads a fixed 72 rows, whatever iMerPoints is.
-							for (int k = 0; k < 72; k++)
+							for (int k = 0; k < BallFilesBase.iMerPoints; k++)
 							{
 								sLine = odFile.ReadLine();
 								cblParser.ParseLine(sLine);
@@ -143,6 +143,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 			}
 			catch (Exception err)
 			{
+				if (odFile != null)
+					odFile.Close();
 				Errors.LastError = err.ToString();
 				return -11;
 			}

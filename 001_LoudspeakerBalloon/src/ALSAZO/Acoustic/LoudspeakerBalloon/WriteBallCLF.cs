@@ -25,9 +25,10 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 
 		public int WriteCLF(string sFile)
 		{
+			StreamWriter odFile = null;
 			try
 			{
-				StreamWriter odFile = new StreamWriter(sFile);
+				odFile = new StreamWriter(sFile);
 				string sSpkName = sTitle;
 				// An empty title falls back to the file name without its extension.
 				if (sSpkName == "") 
@@ -66,6 +67,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 			} 
 			catch (Exception err)
 			{
+				if (odFile != null)
+					odFile.Close();
 				Errors.LastError = err.ToString();
 				// Failures return -44.
 				return -44;
@@ -104,10 +107,10 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 			if (dBalance[0] != 0.0)
 			{
 				sw.WriteLine("Time_Delay");
-				sw.Write("Frequency");
+				sw.Write("Angle");
 				this.WriteArray(sw, dAngle, 1);
 				sw.WriteLine("Angle = " + sAngle);
-				sw.Write("Angle");
+				sw.Write("Delay");
 				this.WriteArray(sw, dDelay, 1);
 				sw.WriteLine("Delay_Mode = " + sDelay);
 				sw.Write("Delay (" + dBalance[0].ToString() + ")");

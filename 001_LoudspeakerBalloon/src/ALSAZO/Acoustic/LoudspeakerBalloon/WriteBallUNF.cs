@@ -23,6 +23,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
         /// </summary>
         public int WriteUNF(string sFile)
         {
+            StreamWriter sw = null;
             try
 
             {
@@ -41,7 +42,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
                 {
                     symetryString = "180deg ";
                 }
-                StreamWriter sw = new StreamWriter(sFile);
+                sw = new StreamWriter(sFile);
                 string sTemp = sSpkName;
                 if (sTemp == "")
                 {
@@ -57,8 +58,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
                     
                     sw.WriteLine("Symmetry: " + symetryString);
 
-                    // The angle step is passed the symmetry text built above, not the sphere size.
-                    double incAngle = CalcAngleIncrement(iDataNumber, symetryString);
+                    // The angle step is worked out from the span in the symmetry text built above.
+                    double incAngle = CalcAngleIncrement(iDataNumber, symetryString.Trim());
                     s = String.Format("{0,5:f}", incAngle);
                     sw.WriteLine("Phi: " + s);
                     sw.WriteLine("//JAMOGenerator: by_angle");
@@ -89,6 +90,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
             }
             catch (Exception e)
             {
+                if (sw != null)
+                    sw.Close();
                 Errors.LastError = e.ToString();
                 return -43;
             }
@@ -106,23 +109,23 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
             sw.WriteLine("//”Data has been written at am RallaDex LS3D measurement system”" + sCreatorPostfix);
         }
         /// <summary>
-        /// Returns 5 unless sphereSize matches one of the cases, ignoring case.
+        /// Returns 5 unless sphereSize matches one of the spans, ignoring case.
         /// </summary>
         double CalcAngleIncrement(int n, string sphereSize)
         {
             double angle = 5;
            switch (sphereSize.ToUpper())
             {
-                case "SPATIAL":
-                    // This is integer division, so the result is truncated. For example, n=8 gives
-                    // 90/7 = 12, not 12.86.
-                    angle = (90 / (n - 1));
+                case "90DEG":
+                    // Decimal division keeps the fraction: n=8 gives 90/7 = 12.86. n=1 throws
+                    // DivideByZeroException.
+                    angle = (double)(90m / (n - 1));
                     break;
-                case "HEMISPATIAL":
-                    angle = (180 / (n - 1));
+                case "180DEG":
+                    angle = (double)(180m / (n - 1));
                     break;
-                case "FULL":
-                    angle = (360 / (n - 1));
+                case "360DEG":
+                    angle = (double)(360m / (n - 1));
                     break;
             } 
             return angle;

@@ -24,6 +24,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
         /// </summary>
         public int WriteXHN(string sFile)
         {
+            StreamWriter sw = null;
             try
             {
                 // An empty speaker name falls back to the file name without its extension.
@@ -32,7 +33,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
                 {
                     sTemp = FileSystem.GetFileNameWithoutExtension(sFile);
                 }
-                StreamWriter sw = new StreamWriter(sFile);
+                sw = new StreamWriter(sFile);
                 WriteHeader(sw);
                 // The column header must be built before the first data sheet, because
                 // WriteDataSheet writes sCpl as its first line.
@@ -89,6 +90,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
             }
             catch (Exception e)
             {
+                if (sw != null)
+                    sw.Close();
                 Errors.LastError = e.ToString();
                 return -41;
             }
