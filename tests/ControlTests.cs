@@ -84,6 +84,10 @@ namespace ALSAZO.Tests
                 Assert.True(bar.FindIndex(c => c.R > 100 && c.G < 30) < bar.FindIndex(c => c.B > 100 && c.R < 30));
                 // tick labels to the left of the bar
                 Assert.True(Ink(bitmap.Clone(new Rectangle(0, 0, barX - 8, 200), bitmap.PixelFormat)).Height > 100);
+                // only as high as the unit and a label: no room for a bar, and no failure
+                int low = Static.GetStringHeight("dB", legend.Font) + Static.GetStringHeight("Min", legend.Font);
+                using (Graphics g = Graphics.FromImage(bitmap))
+                    Assert.Null(Record.Exception(() => legend.DrawColorSpectrum(g, 80, low)));
 
                 int invalidated = 0;
                 legend.Invalidated += delegate { invalidated++; };
@@ -205,6 +209,8 @@ namespace ALSAZO.Tests
                 Assert.Equal(new Size(11, 11), button.Size);
                 button.MaximumSize = new Size(50, 50);
                 Assert.Equal(new Size(11, 11), button.MaximumSize);
+                button.ButtonContent = SmallButtonContent.Cross;
+                Assert.Equal(new Size(14, 14), button.Size);
             }
         }
 

@@ -222,7 +222,8 @@ namespace ALSAZO.Tests
             AxisProperties titled = (AxisProperties)properties.CreateInstance(null, Values(axis, "Title", "Level"));
             Assert.Equal("Level", titled.Title);
             Assert.Equal(5f, titled.Max);
-            Assert.IsType<InstanceDescriptor>(properties.ConvertTo(axis, typeof(InstanceDescriptor)));
+            InstanceDescriptor code = (InstanceDescriptor)properties.ConvertTo(titled, typeof(InstanceDescriptor));
+            Assert.Equal("Level", ((AxisProperties)code.Invoke()).Title);
 
             TypeConverter values = TypeDescriptor.GetConverter(typeof(AxisValues));
             AxisValues range = (AxisValues)values.ConvertFromString("2:8");
@@ -231,6 +232,8 @@ namespace ALSAZO.Tests
             AxisValues signed = (AxisValues)values.CreateInstance(null, Values(range, "SignedMode", true));
             Assert.True(signed.SignedMode);
             Assert.Equal(8f, signed.End);
+            AxisValues rebuilt = (AxisValues)((InstanceDescriptor)values.ConvertTo(signed, typeof(InstanceDescriptor))).Invoke();
+            Assert.Equal(new object[] { 8f, true }, new object[] { rebuilt.End, rebuilt.SignedMode });
         }
 
         [Fact]

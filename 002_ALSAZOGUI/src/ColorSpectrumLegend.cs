@@ -219,8 +219,10 @@ namespace ALSAZO.GUI
             int labelHeight = Static.GetStringHeight("Min", base.Font);
 
             // The bar height leaves room for the unit below and half a label above and below the
-            // bar ends.
+            // bar ends. Without room for a bar nothing is drawn.
             int availHeight = height - unitHeight - labelHeight - this.Padding.Vertical;
+            if (availHeight <= 0)
+                return;
             // initial test to get label-width
             AxisHelper initialHelper = new AxisHelper(false, availHeight,
                 colorSpectrum.MinValue - colorSpectrum.ValueOffset,
@@ -268,6 +270,7 @@ namespace ALSAZO.GUI
             ((System.Drawing.Drawing2D.LinearGradientBrush)fill).InterpolationColors = colorSpectrum.ColorBlend;
 
             g.FillRectangle(fill, colorRect);
+            fill.Dispose();
             g.DrawRectangle(Pens.Black, colorRect);
             if (Unit != "")
                 g.DrawString(Unit, this.Font, Brushes.Black, colorRect.Right + 1, height - this.Padding.Bottom, Static.sfCenterNoWrapless);
@@ -308,6 +311,8 @@ namespace ALSAZO.GUI
             if (disposing)
             {
                 if (components != null) components.Dispose();
+                if (colorSpectrum != null)
+                    colorSpectrum.PropertyChanged -= new PropertyChangedEventHandler(colorSpectrum_PropertyChanged);
             }
             base.Dispose(disposing);
         }

@@ -71,7 +71,7 @@ namespace ALSAZO.GUI
         /// <summary>
         /// The Maximum Value for the primary scale.
         /// </summary>
-        [Category("DualProgressBar"), DefaultValue(0), Description("The Maximum Value for the primary scale.")]
+        [Category("DualProgressBar"), DefaultValue(100), Description("The Maximum Value for the primary scale.")]
         public int MaxValue1
         {
             get
@@ -191,15 +191,6 @@ namespace ALSAZO.GUI
 
         protected override void OnPaint(PaintEventArgs e)
         {
-            // The border is drawn before the fill, and the fill covers the whole control, so the
-            // border may be painted over.
-            if (BorderStyle == BorderStyle.FixedSingle)
-            {
-                Graphics g = e.Graphics;
-                Rectangle Rectangle = this.ClientRectangle;
-                Color BorderColor = this.BorderColor;
-                ControlPaint.DrawBorder(g, Rectangle, BorderColor, ButtonBorderStyle.Solid);
-            }
             base.OnPaint(e);
 
             // Fill width in pixels, proportional within Min..Max. For example a width of 152 with
@@ -218,6 +209,14 @@ namespace ALSAZO.GUI
                 e.Graphics.FillRectangle(b, 0, 0, drawSecondBelow ? v1width : v2width, ClientSize.Height);
                 b.Color = drawSecondBelow && reverse ? color2 : color1;
                 e.Graphics.FillRectangle(b, 0, gap, drawSecondBelow ? v2width : v1width, ClientSize.Height - 2 * gap);
+            }
+            // The border is drawn after the fill, which covers the whole control.
+            if (BorderStyle == BorderStyle.FixedSingle)
+            {
+                Graphics g = e.Graphics;
+                Rectangle Rectangle = this.ClientRectangle;
+                Color BorderColor = this.BorderColor;
+                ControlPaint.DrawBorder(g, Rectangle, BorderColor, ButtonBorderStyle.Solid);
             }
         }
 

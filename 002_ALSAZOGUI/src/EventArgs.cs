@@ -147,6 +147,7 @@ namespace ALSAZO.GUI
             PointF[] points = new PointF[1];
             points[0] = new PointF((float)e.X, (float)e.Y);
             invertedMatrix.TransformPoints(points);
+            invertedMatrix.Dispose();
             this.ModifiedLocation = points[0];
 
             // Null means no cursor has been chosen; a handler assigns one for the control to show.

@@ -84,7 +84,7 @@ namespace ALSAZO.GUI
 		/// Set the pixel-size of the sliders. Values below 0 are set to 0.
 		/// </summary>
 		[Category("OpacitySlider")]
-		[System.ComponentModel.DefaultValue(5)]
+		[System.ComponentModel.DefaultValue(4)]
 		[Description("Pixel size for the sliders.")]
 		public int Slider_PixelSize
 		{
@@ -202,6 +202,7 @@ namespace ALSAZO.GUI
 			LinearGradientBrush gb = 
 				new LinearGradientBrush(Rl,Color.Transparent,BackColorT,angle);
 			e.Graphics.FillRectangle(gb,Rl);
+			gb.Dispose();
 	
 			// Slider
 			float value = 0.01f * Value;
@@ -237,6 +238,8 @@ namespace ALSAZO.GUI
 				gp2.CloseFigure();
 				e.Graphics.FillPath(Brushes.White,gp2);
 				e.Graphics.DrawPath(Pens.Black,gp2);
+				gp.Dispose();
+				gp2.Dispose();
 			} 
 			else
 			{	// vertically
@@ -265,6 +268,8 @@ namespace ALSAZO.GUI
 				gp2.CloseFigure();
 				e.Graphics.FillPath(Brushes.White,gp2);
 				e.Graphics.DrawPath(Pens.Black,gp2);
+				gp.Dispose();
+				gp2.Dispose();
 			}
 
 		}

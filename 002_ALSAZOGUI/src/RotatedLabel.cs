@@ -84,7 +84,7 @@ namespace ALSAZO.GUI {
 
 		protected override void SetBoundsCore(int x, int y, int width, int height, BoundsSpecified specified) {			
 			base.SetBoundsCore(x, y, width, height, specified);
-			if (this.AutoSize && !this.autosizeDone) {
+			if (this.autosize && !this.autosizeDone) {
 				this.DoAutoSize();
 			}			
 		}

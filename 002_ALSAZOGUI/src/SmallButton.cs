@@ -86,6 +86,11 @@ namespace ALSAZO.GUI
 				if( buttoncontent!=value )
 				{
 					buttoncontent=value;
+					// Plus and NoPlus change the size, so the bounds follow as in ButtonSize.
+					int s = GetSize();
+					MaximumSize = new Size(s,s);
+					MinimumSize = new Size(s,s);
+					this.Size=new Size(s,s);
 					this.Invalidate();
 				}
 			}

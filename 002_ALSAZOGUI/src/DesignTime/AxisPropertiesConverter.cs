@@ -24,7 +24,8 @@ namespace ALSAZO.GUI.DesignTime
 
         /// <summary>
         /// Splits at the first '|' only, so "a|b|c" gives name "a" and properties "b|c". Returns
-        /// false and leaves both outputs empty when no '|' is present.
+        /// false and leaves both outputs empty when no '|' is present, or nothing stands on one
+        /// side of it.
         /// </summary>
         protected bool SeparateNameFromProperties(string userString, out string name, out string properties)
         {
@@ -32,9 +33,11 @@ namespace ALSAZO.GUI.DesignTime
             properties = "";
             if (userString.Contains("|"))
             {
-                // With RemoveEmptyEntries, a string starting with '|' leaves no second entry, so
-                // splitted[1] throws.
+                // With RemoveEmptyEntries, a string starting or ending with '|' leaves no second
+                // entry.
                 string[] splitted = userString.Split(new string[] { "|" }, 2, StringSplitOptions.RemoveEmptyEntries);
+                if (splitted.Length < 2)
+                    return false;
                 name = splitted[0].Trim();
                 properties = splitted[1];
                 return true;
@@ -121,12 +124,16 @@ namespace ALSAZO.GUI.DesignTime
 
                     if (destinationType == typeof(InstanceDescriptor))
                     {
-                        // create a new InstanceDescriptor that points to the AxisProperties constructor
-                        ConstructorInfo ci = typeof(AxisProperties).GetConstructor(new Type[] { });
+                        // create a new InstanceDescriptor that points to the full AxisProperties constructor
+                        ConstructorInfo ci = typeof(AxisProperties).GetConstructor(new Type[] { typeof(float), typeof(float),
+                            typeof(string), typeof(string), typeof(string), typeof(Color), typeof(AxisEnlarge), typeof(string),
+                            typeof(int), typeof(int), typeof(int), typeof(bool) });
 
                         // hook this into a newly-created InstanceDescriptor that says,
-                        // "use this constructor to create an instance"
-                        return new InstanceDescriptor(ci, new object[] { });
+                        // "use this constructor, with every value, to create an instance"
+                        return new InstanceDescriptor(ci, new object[] { ASobject.Min, ASobject.Max, ASobject.Title,
+                            ASobject.Unit, ASobject.NumberFormat, ASobject.LabelFontColor, ASobject.Enlarge,
+                            ASobject.FontFamilyName, ASobject.FontSize, ASobject.MinPx, ASobject.FontStyle, ASobject.Invisible });
                     }
                 }
                 // Types this converter does not handle go to the base converter; its errors are

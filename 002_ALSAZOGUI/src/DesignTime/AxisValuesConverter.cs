@@ -52,9 +52,11 @@ namespace ALSAZO.GUI.DesignTime
             }
 
             // Splits at the first dash only, so "3-4-5" gives offset "3" and length "4-5"; only
-            // the offset is trimmed.
+            // the offset is trimmed. A dash with nothing on one side is no pair.
             res = parameter.Split(new string[] { "-" }, 2,
                                         StringSplitOptions.RemoveEmptyEntries);
+            if (res.Length < 2)
+                return false;
 
             offset = res[0].Trim();
             length = res[1];
@@ -154,13 +156,14 @@ namespace ALSAZO.GUI.DesignTime
 
                     if (destinationType == typeof(InstanceDescriptor))
                     {
-                        object[] param = new object[0];
+                        object[] param = new object[] { sv.Start, sv.End, sv.Anchor, sv.Tag, sv.Format, sv.Unit,
+                                                        sv.Decimals, sv.LargeDecimals, sv.FullBitLength, sv.SignedMode };
 
-                        Type[] types = new Type[0];
+                        Type[] types = new Type[] { typeof(float), typeof(float), typeof(AnchorStyles), typeof(string), typeof(string),
+                                                    typeof(string), typeof(int), typeof(int), typeof(int), typeof(bool) };
 
-                        // Describes a parameterless constructor call; GetConstructor returns null
-                        // if AxisValues has none, and the InstanceDescriptor constructor then
-                        // throws.
+                        // Describes a call of the full constructor with every value, so the
+                        // generated code rebuilds the same object.
                         return new InstanceDescriptor(typeof(AxisValues).GetConstructor(types), param);
                     }
                 }

@@ -68,11 +68,11 @@ namespace ALSAZO.GUI.DesignTime
 				get
 				{
 					Object result = m_value.GetValue(m_instance, new object[] {});
-					if(result is Color) 
+					if(result is Color && !((Color) result).IsEmpty) 
 					{
 						// The slider's alpha replaces the picked color's alpha: slider 128 with
-						// red gives ARGB 128, 255, 0, 0. Results that are not a Color pass through
-						// unchanged.
+						// red gives ARGB 128, 255, 0, 0. Color.Empty, when nothing was picked, and
+						// results that are not a Color pass through unchanged.
 						result = Color.FromArgb(m_opaqueSlider.Value, (Color) result);
 					}
 					return result;
