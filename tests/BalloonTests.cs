@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Threading;
+using System.Threading.Tasks;
 using ALSAZO.Acoustic.LoudspeakerBalloon;
 using ALSAZO.Base;
 using ALSAZO.Math.Balloon;
@@ -127,6 +128,13 @@ namespace ALSAZO.Tests
             Assert.Equal(Value(0, 11, 6), BallFilesBase.dUMag[0][11, 6]);
             Assert.Equal(Value(1, 11, 6), BallFilesBase.dURea[0][11, 6]);
             Assert.Equal(3, BallFilesBase.iTypeRead);
+
+            // a file that ends inside a magnitude block ends the read
+            string cut = Write("cut.xhn", " freq , 800\nmag\n T0000.\n" + Block(0, 2, 7, ",", true));
+            reader = new ReadBallXHN();
+            Task<int> read = Task.Run(() => reader.ReadXHN(cut));
+            Assert.True(read.Wait(5000));
+            Assert.Equal(Value(0, 1, 6), BallFilesBase.dUMag[0][1, 6]);
         }
 
         [Fact]

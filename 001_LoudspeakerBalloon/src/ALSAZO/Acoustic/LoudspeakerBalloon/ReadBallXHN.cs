@@ -93,7 +93,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 							Array.Resize(ref (BallFilesBase.dBalance), iFreqIndex);
 						}
 						// The line after the keyword is skipped, then iMerPoints data rows are
-						// read; blank rows do not count toward the total.
+						// read; blank rows do not count toward the total, and the end of the file ends the
+						// block.
 						if (sItemA.IndexOf("mag") >= 0)
 						{
 							// Get the values e.chunk.
@@ -106,7 +107,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 								cblParser.ParseLine(sLine);
 								if (cblParser.Count() > 0)
 									this.FillBallDataArray(cblParser, iFreqIndex - 2, j, (cblParser.Count() - 1), 1, 2);
-								else
+								else if (sLine != null)
 									j--;
 							}
 							Array.Resize(ref (BallFilesBase.dUMag), iFreqIndex);
