@@ -175,7 +175,7 @@ namespace ALSAZO.Tests
         {
             new BallFilesBase();
             BallFilesBase.sSpkName = "Writer speaker";
-            BallFilesBase.eSymmetry = Symmetry.Symmetry_all;
+            BallFilesBase.eSymmetry = Symmetry.Symmetry0;
             BallFilesBase.iNrOfSpheres = 1;
             BallFilesBase.iSpheres = new[] { 1 };
             BallFilesBase.dF1 = new[] { 1000.0 };
@@ -223,7 +223,7 @@ namespace ALSAZO.Tests
         static T Report<T>(T report) where T : ConfigBase
         {
             report.Annotation = "Report speaker";
-            report.Symmetry = Symmetry.Full;
+            report.Symmetry = Symmetry.Symmetry0;
             report.NumberOfFrequencies = 1;
             report.Frequency = report.FrequencyList = new[] { 1000.0 };
             report.MethodOfMeasurement = new[] { "free field" };

@@ -30,13 +30,13 @@ class BalloonReport : ConfigBase
             // Any other symmetry value leaves the name empty, so the increment falls back to 5.
             switch (Symmetry)
             {
-                case ALSAZO.Math.Balloon.Symmetry.Full:
+                case ALSAZO.Math.Balloon.Symmetry.Symmetry0:
                     SymmetryName = "Full";
                     break;
-                case ALSAZO.Math.Balloon.Symmetry.RightLeft:
+                case ALSAZO.Math.Balloon.Symmetry.Symmetry2:
                     SymmetryName = "RightLeft";
                     break;
-                case ALSAZO.Math.Balloon.Symmetry.Quarter:
+                case ALSAZO.Math.Balloon.Symmetry.Symmetry3:
                     SymmetryName = "Quarter";
                     break;
             }

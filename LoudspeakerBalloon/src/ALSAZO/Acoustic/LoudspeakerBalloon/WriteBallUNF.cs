@@ -30,15 +30,15 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
                 string symetryString = "";
                 string s = "";
                 // Any symmetry other than these three leaves the symmetry line empty.
-                if (eSymmetry == Symmetry.Symmetry_all)
+                if (eSymmetry == Symmetry.Symmetry0)
                 {
                     symetryString = "360deg ";
                 }
-                if (eSymmetry == Symmetry.Symmetry_L)
+                if (eSymmetry == Symmetry.Symmetry3)
                 {
                     symetryString = "90deg ";
                 }
-                if (eSymmetry == Symmetry.Symmetry_LR)
+                if (eSymmetry == Symmetry.Symmetry2)
                 {
                     symetryString = "180deg ";
                 }

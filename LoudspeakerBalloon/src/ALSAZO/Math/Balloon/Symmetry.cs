@@ -1,8 +1,7 @@
 namespace ALSAZO.Math.Balloon
 {
 	/// <summary>
-	/// Symmetry of a balloon measurement. The readers, the UNF writer and the reports name the
-	/// same three values in their own words, so those names are aliases of the first three.
+	/// Symmetry of a balloon measurement, numbered as the UNF codes S0, S2 and S3.
 	/// </summary>
 	enum Symmetry
 	{
@@ -11,14 +10,6 @@ namespace ALSAZO.Math.Balloon
 		/// <summary>Mirrored left/right: meridians over 180°.</summary>
 		Symmetry2,
 		/// <summary>Quarter: meridians over 90°.</summary>
-		Symmetry3,
-
-		Symmetry_all = Symmetry0,
-		Symmetry_LR = Symmetry2,
-		Symmetry_L = Symmetry3,
-
-		Full = Symmetry0,
-		RightLeft = Symmetry2,
-		Quarter = Symmetry3
+		Symmetry3
 	}
 }
