@@ -273,7 +273,7 @@ namespace ALSAZO.GUI
             fill.Dispose();
             g.DrawRectangle(Pens.Black, colorRect);
             if (Unit != "")
-                g.DrawString(Unit, this.Font, Brushes.Black, colorRect.Right + 1, height - this.Padding.Bottom, Static.sfCenterNoWrapless);
+                g.DrawString(Unit, this.Font, Brushes.Black, colorRect.Right + 1, height - this.Padding.Bottom, Static.centerFarNoWrap);
 
             ChartTick[] ticks = initialHelper.GetChartTicks();
             int start = colorRect.Left;
@@ -283,7 +283,7 @@ namespace ALSAZO.GUI
                 // ValueOffset back.
                 int yPos = ValueToHeight(ticks[i].Value, colorRect);
                 g.DrawLine(Pens.Black, start, yPos, start - 4, yPos);
-                g.DrawString(ticks[i].Text, base.Font, Brushes.Black, start - 4, yPos, Static.sfRightNoWrapless);
+                g.DrawString(ticks[i].Text, base.Font, Brushes.Black, start - 4, yPos, Static.farCenterNoWrap);
             }
         }
 

@@ -93,47 +93,47 @@ namespace ALSAZO.GUI {
 			using (Brush brush = new SolidBrush(this.ForeColor)) {
 				Size size = Text.MeasureString(this.Font);
 				// The starting value is replaced by every TextAlign case below.
-				StringFormat format = ALSAZO.GUI.Static.midMid;
+				StringFormat format = Static.centerCenter;
 				PointF pt = PointF.Empty;
 				// pt is the anchor on the control's edge or centre. The StringFormat aligns the
 				// string around that point in the rotated frame, so it depends on TextDirection.
 				switch (TextAlign) {
 					case ContentAlignment.BottomCenter:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.farthestEnds : ALSAZO.GUI.Static.closestEnds;
+						format = TextDirection == TextDirection.Vertical ? Static.nearCenter : Static.farCenter;
 						// Integer division: an odd Width puts the anchor half a pixel left of the
 						// true centre.
 						pt = new PointF(Width/2, Height);
 						break;
 					case ContentAlignment.BottomLeft:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.farthestFarthest : ALSAZO.GUI.Static.endFar;
+						format = TextDirection == TextDirection.Vertical ? Static.nearNear : Static.farFar;
 						pt = new PointF(0, Height);
 						break;
 					case ContentAlignment.BottomRight:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.closestFarthest : ALSAZO.GUI.Static.farthestClosest;
+						format = TextDirection == TextDirection.Vertical ? Static.nearFar : Static.farNear;
 						pt = new PointF(Width, Height);
 						break;
 					case ContentAlignment.MiddleCenter:
-						format = ALSAZO.GUI.Static.midMid;
+						format = Static.centerCenter;
 						pt = new PointF(Width/2, Height/2);
 						break;
 					case ContentAlignment.MiddleLeft:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.smallestBiggest : ALSAZO.GUI.Static.biggestSmallest;
+						format = TextDirection == TextDirection.Vertical ? Static.centerNear : Static.centerFar;
 						pt = new PointF(0, Height/2);
 						break;
 					case ContentAlignment.MiddleRight:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.biggestSmallest : ALSAZO.GUI.Static.smallestBiggest;
+						format = TextDirection == TextDirection.Vertical ? Static.centerFar : Static.centerNear;
 						pt = new PointF(Width, Height/2);
 						break;
 					case ContentAlignment.TopCenter:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.closestEnds : ALSAZO.GUI.Static.farthestEnds;
+						format = TextDirection == TextDirection.Vertical ? Static.farCenter : Static.nearCenter;
 						pt = new PointF(Width/2, 0);
 						break;
 					case ContentAlignment.TopLeft:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.farthestClosest : ALSAZO.GUI.Static.closestFarthest;
+						format = TextDirection == TextDirection.Vertical ? Static.farNear : Static.nearFar;
 						pt = new PointF(0, 0);
 						break;
 					case ContentAlignment.TopRight:
-						format = TextDirection == TextDirection.Vertical ? ALSAZO.GUI.Static.endFar : ALSAZO.GUI.Static.farthestFarthest;
+						format = TextDirection == TextDirection.Vertical ? Static.farFar : Static.nearNear;
 						pt = new PointF(Width, 0);
 						break;
 				}      

@@ -32,26 +32,26 @@ namespace ALSAZO.GUI {
             return format;
         }
 
-        // RotatedLabel turns the text about its anchor point, so these are named from the text's
-        // own frame: the first word along the line, the second across it.
-        public static readonly StringFormat midMid = Format(StringAlignment.Center, StringAlignment.Center);
-        public static readonly StringFormat farthestEnds = Format(StringAlignment.Near, StringAlignment.Center);
-        public static readonly StringFormat closestEnds = Format(StringAlignment.Far, StringAlignment.Center);
-        public static readonly StringFormat farthestFarthest = Format(StringAlignment.Near, StringAlignment.Near);
-        public static readonly StringFormat endFar = Format(StringAlignment.Far, StringAlignment.Far);
-        public static readonly StringFormat closestFarthest = Format(StringAlignment.Near, StringAlignment.Far);
-        public static readonly StringFormat farthestClosest = Format(StringAlignment.Far, StringAlignment.Near);
-        public static readonly StringFormat smallestBiggest = Format(StringAlignment.Center, StringAlignment.Near);
-        public static readonly StringFormat biggestSmallest = Format(StringAlignment.Center, StringAlignment.Far);
+        // Named by Alignment, then LineAlignment. RotatedLabel turns the text about its anchor
+        // point, so both are taken in the text's own frame: along the line, then across it.
+        public static readonly StringFormat centerCenter = Format(StringAlignment.Center, StringAlignment.Center);
+        public static readonly StringFormat nearCenter = Format(StringAlignment.Near, StringAlignment.Center);
+        public static readonly StringFormat farCenter = Format(StringAlignment.Far, StringAlignment.Center);
+        public static readonly StringFormat nearNear = Format(StringAlignment.Near, StringAlignment.Near);
+        public static readonly StringFormat farFar = Format(StringAlignment.Far, StringAlignment.Far);
+        public static readonly StringFormat nearFar = Format(StringAlignment.Near, StringAlignment.Far);
+        public static readonly StringFormat farNear = Format(StringAlignment.Far, StringAlignment.Near);
+        public static readonly StringFormat centerNear = Format(StringAlignment.Center, StringAlignment.Near);
+        public static readonly StringFormat centerFar = Format(StringAlignment.Center, StringAlignment.Far);
 
         /// <summary>
         /// Centred on the point, ending at it: the legend's unit sits above the bottom edge.
         /// </summary>
-        public static readonly StringFormat sfCenterNoWrapless = NoWrap(Format(StringAlignment.Center, StringAlignment.Far));
+        public static readonly StringFormat centerFarNoWrap = NoWrap(Format(StringAlignment.Center, StringAlignment.Far));
         /// <summary>
         /// Ending at the point and centred on it vertically: a tick label left of its tick.
         /// </summary>
-        public static readonly StringFormat sfRightNoWrapless = NoWrap(Format(StringAlignment.Far, StringAlignment.Center));
+        public static readonly StringFormat farCenterNoWrap = NoWrap(Format(StringAlignment.Far, StringAlignment.Center));
 
         static StringFormat NoWrap(StringFormat format) {
             format.FormatFlags |= StringFormatFlags.NoWrap;
