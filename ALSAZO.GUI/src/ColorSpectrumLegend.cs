@@ -263,11 +263,10 @@ namespace ALSAZO.GUI
             // by half a label height so the top label fits.
             Rectangle colorRect = new Rectangle(width - colorSpectrumWidth - this.Padding.Horizontal - additionalWidth, this.Padding.Top + labelHeight / 2,
                 colorSpectrumWidth, availHeight);
-            Brush fill;
             // Angle -90 runs the gradient from bottom (MinValue) to top (MaxValue); the blend set next
             // replaces these two end colours.
-            fill = new System.Drawing.Drawing2D.LinearGradientBrush(colorRect, colorSpectrum.GetColor(colorSpectrum.MinValue), colorSpectrum.GetColor(colorSpectrum.MaxValue), -90);
-            ((System.Drawing.Drawing2D.LinearGradientBrush)fill).InterpolationColors = colorSpectrum.ColorBlend;
+            System.Drawing.Drawing2D.LinearGradientBrush fill = new System.Drawing.Drawing2D.LinearGradientBrush(colorRect, colorSpectrum.GetColor(colorSpectrum.MinValue), colorSpectrum.GetColor(colorSpectrum.MaxValue), -90);
+            fill.InterpolationColors = colorSpectrum.ColorBlend;
 
             g.FillRectangle(fill, colorRect);
             fill.Dispose();

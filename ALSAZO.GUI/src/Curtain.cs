@@ -475,8 +475,7 @@ namespace ALSAZO.GUI
                 this.HideCurtain();
             }
 
-            this.animation.Step(this,
-                                            this.animationProgress, this.animationFinished);
+            this.animation.Step(this, this.animationProgress, this.animationFinished);
             this.animationProgress++;
         }
 

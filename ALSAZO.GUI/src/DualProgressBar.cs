@@ -198,7 +198,6 @@ namespace ALSAZO.GUI
             // DivideByZeroException.
             int v1width = (this.Width - 2) * (value1 - minValue1) / (maxValue1 - minValue1);
             int v2width = (this.Width - 2) * (value2 - minValue2) / (maxValue2 - minValue2);
-            using (Pen Pen = new Pen(this.BorderColor))
             using (SolidBrush b = new SolidBrush(Color.White))
             {
                 e.Graphics.FillRectangle(b, 0, 0, Width, Height);
@@ -213,10 +212,7 @@ namespace ALSAZO.GUI
             // The border is drawn after the fill, which covers the whole control.
             if (BorderStyle == BorderStyle.FixedSingle)
             {
-                Graphics g = e.Graphics;
-                Rectangle Rectangle = this.ClientRectangle;
-                Color BorderColor = this.BorderColor;
-                ControlPaint.DrawBorder(g, Rectangle, BorderColor, ButtonBorderStyle.Solid);
+                ControlPaint.DrawBorder(e.Graphics, this.ClientRectangle, this.BorderColor, ButtonBorderStyle.Solid);
             }
         }
 

@@ -81,7 +81,7 @@ namespace ALSAZO.GUI
             this.invertedMatrix.Invert();
 
             PointF[] points = new PointF[1];
-            points[0] = new PointF((float)e.X, (float)e.Y);
+            points[0] = new PointF(e.X, e.Y);
             // Maps the control-space click back through the inverse of the zoom/pan matrix, e.g.
             // scale 2 and click at (100, 40) gives (50, 20) in graph space.
             this.invertedMatrix.TransformPoints(points);
@@ -145,7 +145,7 @@ namespace ALSAZO.GUI
             invertedMatrix.Invert();
 
             PointF[] points = new PointF[1];
-            points[0] = new PointF((float)e.X, (float)e.Y);
+            points[0] = new PointF(e.X, e.Y);
             invertedMatrix.TransformPoints(points);
             invertedMatrix.Dispose();
             this.ModifiedLocation = points[0];

@@ -66,10 +66,9 @@ namespace ALSAZO.GUI {
 		/// </summary>
 		protected virtual void DoAutoSize() {
 			if (this.autosize) {
-				RotatedLabel rl = this;
 				// The flag must be set before Height changes, because the Height setter calls
 				// SetBoundsCore.
-				rl.autosizeDone = true;
+				this.autosizeDone = true;
 
 				Size size = this.Text.MeasureString(this.Font);
 				// The comparison avoids a bounds change, with its layout pass, when the height

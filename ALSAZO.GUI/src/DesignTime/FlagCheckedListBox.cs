@@ -179,8 +179,7 @@ namespace ALSAZO.GUI.DesignTime
 			get
 			{
 				// Built from the checked items, not from m_EnumValue.
-				object o = System.Enum.ToObject(m_EnumType, this.GetValue());
-				return (System.Enum)o;
+				return (System.Enum)System.Enum.ToObject(m_EnumType, this.GetValue());
 			}
 			set
 			{

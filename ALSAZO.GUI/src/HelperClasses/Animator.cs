@@ -72,7 +72,7 @@ namespace ALSAZO.GUI.HelperClasses
 			else {
 				// Duration 100 with StepNumber 10 gives 10 ms per step. Duration must be at least
 				// StepNumber, since the Timer rejects an Interval below 1.
-				Interval		= (int)Math.Floor((double)(Duration)/mStepNumber);
+				Interval		= (int)Math.Floor((double)Duration/mStepNumber);
 				mFirstRun		= false;
 			}
 			// Start is hidden in this class, so only StartAnimation can start the timer.
@@ -103,7 +103,7 @@ namespace ALSAZO.GUI.HelperClasses
 			if(mFirstRun) {
 				mFirstRun = false;
 				// The delay is over; later ticks use the per-step interval, as in StartAnimation.
-				Interval = (int)Math.Floor((double)(Duration)/mStepNumber);
+				Interval = (int)Math.Floor((double)Duration/mStepNumber);
 				return;
 			}
 

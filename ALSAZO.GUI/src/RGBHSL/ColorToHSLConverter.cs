@@ -21,7 +21,7 @@ namespace ALSAZO.GUI.RGBHSL
             hsl.L = Lightness(max, min);
 
             /* Zero division check */
-            if (diff == new decimal(0))
+            if (diff == 0)
             {
                 return hsl;
             }
