@@ -106,7 +106,7 @@ class StandardReport : ConfigBase
                 // measured table.
                 if (HasYieldedNormalizedValues)
                 {
-                    sw.WriteLine("" + "");
+                    sw.WriteLine("");
                     sw.WriteLine("[Normalized Data]");
                     write_measured_data3_level2(sw, NormalizedData[idx]);
                 }

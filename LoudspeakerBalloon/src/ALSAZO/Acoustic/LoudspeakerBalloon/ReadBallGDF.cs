@@ -90,22 +90,22 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 						{
 							BallFilesBase.dFreq[iFreqIndex - 1] = cblParser.GetItemDouble(2);
 							iFreqIndex++;
-							Array.Resize(ref (BallFilesBase.dFreq), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dFreq, iFreqIndex);
 						}
 						if (string.Compare(sItemA, "ANG") == 0)
 						{
 							BallFilesBase.dAngle[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dAngle), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dAngle, iFreqIndex);
 						}
 						if (string.Compare(sItemA, "TIME") == 0)
 						{
 							BallFilesBase.dDelay[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dDelay), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dDelay, iFreqIndex);
 						}
 						if (string.Compare(sItemA, "BAL") == 0)
 						{
 							BallFilesBase.dBalance[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dBalance), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dBalance, iFreqIndex);
 						}
 						// Dmax sets the meridian step. The first Delta line sets the parallel step
 						// and fixes the grid size, so Dmax must come before it.
@@ -137,8 +137,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 								cblParser.ParseLine(sLine);
 								this.FillBallDataArray(cblParser, iFreqIndex - 2, j, cblParser.Count(), 1, 1);
 							}
-							Array.Resize(ref (BallFilesBase.dUMag), iFreqIndex);
-							Array.Resize(ref (BallFilesBase.dURea), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dUMag, iFreqIndex);
+							Array.Resize(ref BallFilesBase.dURea, iFreqIndex);
 						}
 					}
 				}

@@ -75,13 +75,13 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 						{
 							BallFilesBase.dFreq[iFreqIndex - 1] = cblParser.GetItemDouble(2);
 							iFreqIndex++;
-							Array.Resize(ref (BallFilesBase.dFreq), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dFreq, iFreqIndex);
 						}
 						if (string.Compare(sItemA, "ANGLES") == 0)
 						{
 							// ANGLES values are indexed to the frequency read last.
 							BallFilesBase.dAngle[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dAngle), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dAngle, iFreqIndex);
 						}
 						// Only the first RESOLUTION line sizes the grid, with the same step for
 						// meridians and parallels. SYMMETRY must come before it, or the symmetry
@@ -109,8 +109,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 								cblParser.ParseLine(sLine);
 								this.FillBallDataArray(cblParser, iFreqIndex - 2, j, cblParser.Count(), 1, 1);
 							}
-							Array.Resize(ref (BallFilesBase.dUMag), iFreqIndex);
-							Array.Resize(ref (BallFilesBase.dURea), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dUMag, iFreqIndex);
+							Array.Resize(ref BallFilesBase.dURea, iFreqIndex);
 						}
 					}
 				}

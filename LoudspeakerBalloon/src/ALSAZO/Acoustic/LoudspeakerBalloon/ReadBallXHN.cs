@@ -27,8 +27,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 				cblParser.Separator = chSep;
 				// Symmetry and the resolution are fixed from the base fields before the file is
 				// opened, so the matrix size is known before any magnitude block is read.
-				Symmetry eSym = cblBalloon.GetSymmetry(sSym.ToLower());
-				BallFilesBase.eSym = eSym;
+				BallFilesBase.eSym = cblBalloon.GetSymmetry(sSym.ToLower());
 				cblResDes = new ResolutionDescriptor( BallFilesBase.eSym, BallFilesBase.dSpl, BallFilesBase.dMer, BallFilesBase.dPar);
 				BallFilesBase.iMerPoints = cblResDes.GetMerPoints();
 				BallFilesBase.iParPoints = cblResDes.GetParPoints();
@@ -70,7 +69,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 							// length 2.
 							BallFilesBase.dFreq[iFreqIndex - 1] = cblParser.GetItemDouble(2);
 							iFreqIndex++;
-							Array.Resize(ref (BallFilesBase.dFreq), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dFreq, iFreqIndex);
 						}
 						// Only matches when "angle" starts at the second character of the item,
 						// not at the first.
@@ -80,17 +79,17 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 							// advanced by the preceding frequency line; a value before any
 							// frequency line throws and returns -11.
 							BallFilesBase.dAngle[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dAngle), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dAngle, iFreqIndex);
 						}
 						if (sItemA.IndexOf("delay") >= 0)
 						{
 							BallFilesBase.dDelay[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dDelay), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dDelay, iFreqIndex);
 						}
 						if (sItemA.IndexOf("balance") >= 0)
 						{
 							BallFilesBase.dBalance[iFreqIndex - 2] = cblParser.GetItemDouble(2);
-							Array.Resize(ref (BallFilesBase.dBalance), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dBalance, iFreqIndex);
 						}
 						// The line after the keyword is skipped, then iMerPoints data rows are
 						// read; blank rows do not count toward the total, and the end of the file ends the
@@ -110,7 +109,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 								else if (sLine != null)
 									j--;
 							}
-							Array.Resize(ref (BallFilesBase.dUMag), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dUMag, iFreqIndex);
 						}
 						if (sItemA.IndexOf("real") >= 0)
 						{
@@ -128,7 +127,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 								cblParser.ParseLine(sLine);
 								this.FillBallDataArray(cblParser, iFreqIndex - 2, k, (cblParser.Count() - 1), 2, 2);
 							}
-							Array.Resize(ref (BallFilesBase.dURea), iFreqIndex);
+							Array.Resize(ref BallFilesBase.dURea, iFreqIndex);
 						}
 					}
 				}

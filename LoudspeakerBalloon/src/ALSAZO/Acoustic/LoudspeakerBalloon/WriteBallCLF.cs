@@ -33,7 +33,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
 				// An empty title falls back to the file name without its extension.
 				if (sSpkName == "") 
 				{
-					sSpkName = ALSAZO.Base.IO.FileSystem.GetFileNameWithoutExtension(sFile);
+					sSpkName = FileSystem.GetFileNameWithoutExtension(sFile);
 				}
 				this.WriteHeader(odFile, sSpkName);
 				// Each frequency writes iMerPoints rows of iParPoints magnitudes with six

@@ -27,20 +27,20 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
             try
 
             {
-                string symetryString = "";
+                string symmetryString = "";
                 string s = "";
                 // Any symmetry other than these three leaves the symmetry line empty.
                 if (eSymmetry == Symmetry.Symmetry0)
                 {
-                    symetryString = "360deg ";
+                    symmetryString = "360deg ";
                 }
                 if (eSymmetry == Symmetry.Symmetry3)
                 {
-                    symetryString = "90deg ";
+                    symmetryString = "90deg ";
                 }
                 if (eSymmetry == Symmetry.Symmetry2)
                 {
-                    symetryString = "180deg ";
+                    symmetryString = "180deg ";
                 }
                 sw = new StreamWriter(sFile);
                 string sTemp = sSpkName;
@@ -56,10 +56,10 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
                     s = String.Format("{0,5:f}", iSpheres[k]);
                     sw.WriteLine("Sphere: " + s);
                     
-                    sw.WriteLine("Symmetry: " + symetryString);
+                    sw.WriteLine("Symmetry: " + symmetryString);
 
                     // The angle step is worked out from the span in the symmetry text built above.
-                    double incAngle = CalcAngleIncrement(iDataNumber, symetryString.Trim());
+                    double incAngle = CalcAngleIncrement(iDataNumber, symmetryString.Trim());
                     s = String.Format("{0,5:f}", incAngle);
                     sw.WriteLine("Phi: " + s);
                     sw.WriteLine("//JAMOGenerator: by_angle");

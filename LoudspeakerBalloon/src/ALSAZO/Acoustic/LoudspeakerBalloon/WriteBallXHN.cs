@@ -43,8 +43,8 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
                 for (int n = 0; n < iNrOfSpheres; n++)
                 {
                     sw.WriteLine("");
-                    sw.WriteLine("   Loudspeaker name=" + sTemp + "");
-                    sw.WriteLine("CALCULATION_RESULTS:" + sMeasInfo + "");
+                    sw.WriteLine("   Loudspeaker name=" + sTemp);
+                    sw.WriteLine("CALCULATION_RESULTS:" + sMeasInfo);
                     sw.Write("   sphere# ");
                     sw.Write(iSpheres[n]);
                     sw.WriteLine("");
@@ -80,7 +80,7 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
                     if (bPressure)
                     {
                         sw.WriteLine("");
-                        sw.WriteLine("" + "PRESSURE_RESULTS:");
+                        sw.WriteLine("PRESSURE_RESULTS:");
                         WriteDataSheet(sw, pData[n]);
                     }
                     sw.WriteLine(";; End of data block");
@@ -181,12 +181,12 @@ namespace ALSAZO.Acoustic.LoudspeakerBalloon
         /// </summary>
         private void Init_sCpl()
         {
-            sCpl = string.Format("{0}", "");
+            sCpl = "";
             for (int i = 0; i < AnglesNr; i++)
             {
                     int a = (i * 5);
                     string sTemp = string.Format("{0:0000}", a);
-                    sCpl += " T" +sTemp+ "";
+                    sCpl += " T" +sTemp;
             }
             sCpl += ".";
         }
