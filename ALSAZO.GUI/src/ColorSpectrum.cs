@@ -289,8 +289,8 @@ namespace ALSAZO.GUI {
 
 			// Negative infinity properly takes the first color
 			if (curpos <= 0f || Single.IsNegativeInfinity(curpos)) {
-				Color colMax = gradcolors.Colors[0];
-				return new int[3] {colMax.R, colMax.G, colMax.B};
+				Color colFirst = gradcolors.Colors[0];
+				return new int[3] {colFirst.R, colFirst.G, colFirst.B};
 			}
 
 			// half-open interval: [lower .. upper[

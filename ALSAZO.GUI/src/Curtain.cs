@@ -515,8 +515,8 @@ namespace ALSAZO.GUI
                 case WM_ACTIVATE:
                     int w = (int)msg.WParam;
                     // The low word of WParam holds the activation state; the high word is ignored.
-                    int hit = w & 0xFFFF;
-                    if ((hit != WA_INACTIVE) && (msg.LParam != IntPtr.Zero))
+                    int state = w & 0xFFFF;
+                    if ((state != WA_INACTIVE) && (msg.LParam != IntPtr.Zero))
                     {
                         // LParam holds the other window in the activation change; focus is handed
                         // to it when it belongs to this process.
